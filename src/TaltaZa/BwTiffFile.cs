@@ -32,7 +32,7 @@ namespace TaltaZa
             Tiff srcPageTiff = new Tiff(srcPage.OutputFileName);
             // Monochrome pages are copied as they are; only colour or grey pages go through the
             // converter and are made bitonal.
-            if (AdornmentConverter.ColorMode.MONOCHROME == srcPageTiff.ColorMode)
+            if (ColorMode.BitonalWithByteAligned == srcPageTiff.ColorMode)
             {
                 File.Copy(srcPage.OutputFileName, FileName);
             }

@@ -297,7 +297,7 @@ namespace TaltaZa
                                 }
                             }
 
-                            IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == ImageSelection.All ? "" : exporter.ImageList,
+                            IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
                                 exporter.OfSize, exporter.MinimumCm, exporter.MaximumCm, exporter.OfResolution, exporter.Resolution,
                                 exporter.Rescale, exporter.Scale, exporter.Quality,
                                 Utilities.ExpressVer() == "3.1" ? exporter.ConvertToBw : false,
@@ -392,7 +392,7 @@ namespace TaltaZa
                                     {
                                     }
                                 }
-                                subDoc[idx] = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == ImageSelection.All ? "" : exporter.ImageList,
+                                subDoc[idx] = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
                                     exporter.OfSize, exporter.MinimumCm, exporter.MaximumCm, exporter.OfResolution, exporter.Resolution,
                                     exporter.Rescale, exporter.Scale, exporter.Quality,
                                     Utilities.ExpressVer() == "3.1" ? exporter.ConvertToBw : false,
@@ -492,7 +492,7 @@ namespace TaltaZa
                             }
                         }
 
-                        IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, kexporter.ImageSelection == ImageSelection.All ? "" : kexporter.ImageList,
+                        IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, kexporter.ImageSelection == Selection.All ? "" : kexporter.ImageList,
                             kexporter.OfSize, kexporter.MinimumCm, kexporter.MaximumCm, kexporter.OfResolution, kexporter.Resolution,
                                 kexporter.Rescale, kexporter.Scale, kexporter.Quality,
                                 Utilities.ExpressVer() == "3.1" ? kexporter.ConvertToBw : false,

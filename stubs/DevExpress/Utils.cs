@@ -166,6 +166,7 @@ namespace DevExpress.Utils
 
         public ToolTipController()
         {
+            m_ToolTip.ShowAlways = true;
         }
 
         public ToolTipController(IContainer container) : this()

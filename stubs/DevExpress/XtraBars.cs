@@ -261,6 +261,10 @@ namespace DevExpress.XtraBars
             {
                 return;
             }
+            if (null != Manager && null != Manager.Form)
+            {
+                m_Menu.Font = Manager.Form.Font;
+            }
             m_Menu.Items.Clear();
             m_Menu.Items.AddRange(m_LinksPersistInfo.CreateMenuItems());
             m_Menu.Show(screenPoint);

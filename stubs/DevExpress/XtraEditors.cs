@@ -502,12 +502,12 @@ namespace DevExpress.XtraEditors
 
     public static class XtraMessageBox
     {
-        /// <summary>A modal box with the text, the caption and an OK button.</summary>
+        /// <summary>A modal box over the active form with the text, the caption and an OK button.</summary>
         public static DialogResult Show(string text, string caption)
         {
             using (XtraMessageBoxForm box = new XtraMessageBoxForm())
             {
-                return box.ShowMessageBoxDialog(new XtraMessageBoxArgs(UserLookAndFeel.Default, null, text, caption, new DialogResult[] { DialogResult.OK }, null, 0));
+                return box.ShowMessageBoxDialog(new XtraMessageBoxArgs(UserLookAndFeel.Default, Form.ActiveForm, text, caption, new DialogResult[] { DialogResult.OK }, null, 0));
             }
         }
     }

@@ -6,6 +6,9 @@ using GALRANIA.Common;
 using TaltaZa;
 using Xunit;
 
+// The connector keeps process-wide state (licence, temp folder, progress window): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TaltaZa.Tests
 {
     /// <summary>

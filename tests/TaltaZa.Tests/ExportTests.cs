@@ -41,11 +41,14 @@ namespace TaltaZa.Tests
             // A fresh configuration folder: no connector data file, no application profile left over.
             Directory.CreateDirectory(m_Root);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_Root, "config"));
+            // The stand-in progress window logs what it is sent here.
+            Environment.SetEnvironmentVariable("CB_PROGRESS_LOG", Out("progress.log"));
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_OldConfig);
+            Environment.SetEnvironmentVariable("CB_PROGRESS_LOG", null);
             Directory.Delete(m_Root, true);
         }
 
@@ -191,16 +194,17 @@ namespace TaltaZa.Tests
             Assert.Equal(new[] { "ACME/001 1001 01:200x100 02:210x100", "ACME/002 1003 01:230x100 02:240x100", "Globex/001 1002 01:220x100" },
                 Written(Out("split")));
             Assert.Equal(new[] { "S/001 1002 01:220x100", "S/002 1003 01:240x100" }, Written(Out("lists")));
+            Assert.False(File.Exists(Out("progress.log")));
         }
 
         [Fact]
         public void DocumentByDocumentRoutesByListFieldAndFiltersPages()
         {
-            MakeDocument("B", 1, "Invoice=1001|Streams=1, 3", 600, 640, 300, 150, 160, 150);
+            MakeDocument("B", 1, "Invoice=1001|Streams=3, 1", 600, 640, 300, 150, 160, 150);
             MakeDocument("B", 2, "Invoice=1002|Streams=3", 300, 320, 300, 140, 150, 150);
             MakeDocument("B", 3, "Invoice=1003|Streams=13", 310, 330, 300);
             MakeDocument("B", 4, "Invoice=1004|Streams=1", 620, 660, 300);
-            MakeDocument("B", 5, "Invoice=1005|Streams=,1,", 130, 140, 150, 640, 680, 300);
+            MakeDocument("B", 5, "Invoice=1005|Streams=1, 3", 130, 140, 150, 640, 680, 300);
             // Stream 1: documents 1, 2 and 5, pages at 300 dpi.
             KonnectorSettings first = Stream(MultiPage, Out("1"));
             first.DocumentSelection = Selection.List;
@@ -221,7 +225,7 @@ namespace TaltaZa.Tests
             Assert.True(0 == Export(settings, "B"), m_Console);
 
             Assert.Equal(new[] { "B/001 1001 01:600x640", "B/005 1005 01:640x680" }, Written(Out("1")));
-            Assert.Equal(new[] { "B/002 1002 01:300x320" }, Written(Out("3")));
+            Assert.Equal(new[] { "B/002 1002 01:300x320", "B/005 1005 01:130x140" }, Written(Out("3")));
         }
 
         [Theory]
@@ -265,6 +269,26 @@ namespace TaltaZa.Tests
                 Assert.Equal(sourceSize, size);
                 Assert.NotEqual(sourcePixels, pixels);
             });
+        }
+
+        [Theory]
+        [InlineData(false, "1 Doc 0 of P", "3 1001")]
+        [InlineData(true, "1 Doc 1 of P", "2 1001", "1 Doc 2 of P", "2 1002")]
+        public void ProgressShowsEachStreamWithItsLevelAndCloses(bool parallel, params string[] texts)
+        {
+            MakeDocument("P", 1, "Invoice=1001", 20, 10, 100);
+            MakeDocument("P", 2, "Invoice=1002", 20, 10, 100);
+            KonnectorSettings first = Stream(MultiPage, Out("1"));
+            first.Description = "\"Doc \"<DocumentNumber>\" of \"<BatchName>";
+            KonnectorSettings third = Stream(SinglePage, Out("3"));
+            third.Description = "<IndexValue1>";
+            MultiSettings settings = Settings(parallel, first, null, third);
+            settings.ProgressSettings.Enabled = true;
+
+            Assert.True(0 == Export(settings, "P"), m_Console);
+
+            Assert.Equal(texts.SelectMany(text => new[] { "Default Job - P", text, "----" }), File.ReadAllLines(Out("progress.log")));
+            Assert.Empty(System.Diagnostics.Process.GetProcessesByName("CB_Progress"));
         }
     }
 }

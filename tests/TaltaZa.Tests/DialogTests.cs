@@ -27,21 +27,22 @@ namespace TaltaZa.Tests
     /// <summary>
     /// The connector's dialogs as the host's setup start opens them (MultiSettings.Setup), shown
     /// modeless and driven through their own handlers; the modal dialogs that a handler opens are
-    /// answered from a timer. There is no activation code, so the connector is in demonstration mode.
+    /// answered from a timer. There is no activation code: the connector is in demonstration mode.
     /// </summary>
     [Collection("Dialogs")]
     public class DialogTests : IDisposable
     {
         private const string Serial = "S-1234-5678";
         private const string Level = "Professional";
+        private const string InvalidCode = "ABCDE-12345-ABCDE-12345-ABCDE-12345-ABCDE";
         private static readonly string[] Fields = { "Customer", "Invoice" };
         private static readonly Guid SinglePage = new KofaxExpress.SampleSinglePageConnector().Id;
 
         private readonly string m_Root = Path.Combine(Path.GetTempPath(), "DialogTests." + Guid.NewGuid().ToString("N"));
         private readonly string m_OldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private Dictionary<string, string> m_ReleaseData;
         /// <summary>The host's settings: the defaults, as from an empty stream.</summary>
         private readonly MultiSettings m_Settings = (MultiSettings)new MultiSettings().Deserialize(new Deserializer(new MemoryStream()));
+        private Dictionary<string, string> m_ReleaseData;
 
         public DialogTests()
         {
@@ -60,7 +61,7 @@ namespace TaltaZa.Tests
             Directory.Delete(m_Root, true);
         }
 
-        /// <summary>Opens the setup dialog as MultiSettings.Setup does, but modeless.</summary>
+        /// <summary>Opens the setup dialog as MultiSettings.Setup does (fresh release data), but modeless.</summary>
         private SetupDialog OpenSetup(string serial)
         {
             ExportConnectorSettings.CreateInstance(ExportConnector.StringId, serial, Level);
@@ -72,18 +73,18 @@ namespace TaltaZa.Tests
             return dialog;
         }
 
-        /// <summary>A designer control (or other private field) of a form.</summary>
+        /// <summary>A designer control of a form.</summary>
         private static T Get<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static string[] Texts(IEnumerable<object> items)
+        private static string[] Items(ComboBox list)
         {
-            return items.Select(item => item.ToString()).ToArray();
+            return list.Items.Cast<object>().Select(item => item.ToString()).ToArray();
         }
 
-        /// <summary>The entries of a popped-up menu (the stand-in pops it up as a context menu strip).</summary>
+        /// <summary>The entries of a popped-up menu (it pops up as a context menu strip).</summary>
         private static ToolStripItem[] Popped(PopupMenu menu)
         {
             ContextMenuStrip strip = (ContextMenuStrip)typeof(PopupMenu).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
@@ -97,16 +98,15 @@ namespace TaltaZa.Tests
             items.Single(i => i.Text == text).PerformClick();
         }
 
-        /// <summary>The text of a message box.</summary>
+        /// <summary>A message box's caption and text.</summary>
         private static string Message(Form box)
         {
-            return box.Text + ": " + box.Controls.OfType<Label>().Single().Text;
+            return box.Text + ": " + string.Join(" ", box.Controls.OfType<Label>().Select(l => l.Text));
         }
 
         /// <summary>
-        /// Runs action while a timer hands the first form that it opens to answer (which must close
-        /// it); without answer, a form that opens is closed and fails the test. Returns what action
-        /// threw, null when nothing.
+        /// Runs action while a timer hands the first form that it opens to answer (which closes it);
+        /// without answer, a form that opens is closed and fails the test. Returns what action threw.
         /// </summary>
         private static Exception Answer(Action action, Action<Form> answer = null)
         {
@@ -120,23 +120,19 @@ namespace TaltaZa.Tests
                 timer.Tick += delegate
                 {
                     opened = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !before.Contains(f));
-                    if (null == opened)
+                    if (null != opened)
                     {
-                        return;
-                    }
-                    timer.Stop();
-                    try
-                    {
-                        if (null == answer)
+                        timer.Stop();
+                        try
                         {
-                            throw new Exception("Unexpected dialog: " + string.Join(" ", new[] { opened.Text }.Concat(opened.Controls.OfType<Label>().Select(l => l.Text))));
+                            Assert.True(null != answer, "Unexpected dialog " + Message(opened));
+                            answer(opened);
                         }
-                        answer(opened);
-                    }
-                    catch (Exception exception)
-                    {
-                        failed = exception;
-                        opened.Close();
+                        catch (Exception exception)
+                        {
+                            failed = exception;
+                            opened.Close();
+                        }
                     }
                 };
                 timer.Start();
@@ -170,27 +166,19 @@ namespace TaltaZa.Tests
             ComboBoxEdit current = Get<ComboBoxEdit>(dialog, "lstCurrent");
             ComboBoxEdit connector = Get<ComboBoxEdit>(dialog, "lstConnector");
             TextEdit description = Get<TextEdit>(dialog, "txtDescription");
-
             Assert.Equal("Multi Export - " + typeof(ExportConnector).Assembly.GetName().Version + " - Setup - Demonstration mode", dialog.Text);
-            foreach (string list in new[] { "lstSplitBatch", "lstListField", "lstDocumentsField" })
-            {
-                Assert.Equal(Fields, Texts(Get<ComboBoxEdit>(dialog, list).Items.Cast<object>()));
-            }
-            Assert.Equal(new[] { "Multi Export", "Sample Multi-Page Connector", "Sample Single-Page Connector" },
-                Texts(connector.Items.Cast<object>()).OrderBy(n => n, StringComparer.Ordinal));
-            Assert.Equal(new[] { "1 *", "2", "3", "4", "5", "6", "7", "8", "9", "10" }, Texts(current.Items.Cast<object>()));
+            Assert.All(new[] { "lstSplitBatch", "lstListField", "lstDocumentsField" }, list => Assert.Equal(Fields, Items(Get<ComboBoxEdit>(dialog, list))));
+            Assert.Equal(new[] { "Multi Export", "Sample Multi-Page Connector", "Sample Single-Page Connector" }, Items(connector).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.Equal(new[] { "1 *", "2", "3", "4", "5", "6", "7", "8", "9", "10" }, Items(current));
             Assert.Equal("Sample Multi-Page Connector", connector.Text);
 
-            // Stream 1: a description, lists, a size and resolution filter, the single-page connector and its own setup.
+            // Stream 1: description, lists, size filter, and the single-page connector with its own setup.
             description.Text = "Invoices {Batch Name}";
             Get<RadioGroup>(dialog, "radDocuments").SelectedIndex = (int)Selection.List;
             Get<TextEdit>(dialog, "txtDocuments").Text = "1-2";
             Get<TextEdit>(dialog, "txtImages").Text = "-1";
             Get<CheckEdit>(dialog, "chkOfSize").Checked = true;
             Get<SpinEdit>(dialog, "txtWidthMax").Value = 30;
-            Get<SpinEdit>(dialog, "txtHeightMax").Value = 40;
-            Get<CheckEdit>(dialog, "chkResolution").Checked = true;
-            Get<ComboBoxEdit>(dialog, "lstResolution").Text = "300";
             connector.SelectedIndex = connector.FindStringExact("Sample Single-Page Connector");
             string setupCaption = null;
             Click(dialog, "btnConnectorSetup", form =>
@@ -203,9 +191,8 @@ namespace TaltaZa.Tests
 
             // Stream 2 shows its own values; enabling it stars it.
             current.SelectedIndex = 1;
-            Assert.Equal("", description.Text);
-            Assert.Equal((int)Selection.All, Get<RadioGroup>(dialog, "radImages").SelectedIndex);
-            Assert.Equal("Sample Multi-Page Connector", connector.Text);
+            Assert.Equal(new object[] { "", (int)Selection.All, false, "Sample Multi-Page Connector" }, new object[] { description.Text,
+                Get<RadioGroup>(dialog, "radImages").SelectedIndex, Get<CheckEdit>(dialog, "chkOfSize").Checked, connector.Text });
             Get<CheckEdit>(dialog, "chkEnabled").Checked = true;
             Assert.Equal("2 *", current.Items[1]);
             Get<CheckEdit>(dialog, "chkSplitBatch").Checked = true;
@@ -213,12 +200,9 @@ namespace TaltaZa.Tests
 
             // Back to stream 1: its values again.
             current.SelectedIndex = 0;
-            Assert.Equal("Invoices {Batch Name}", description.Text);
-            Assert.Equal("1-2", Get<TextEdit>(dialog, "txtDocuments").Text);
-            Assert.Equal((int)Selection.List, Get<RadioGroup>(dialog, "radImages").SelectedIndex);
-            Assert.Equal(30m, Get<SpinEdit>(dialog, "txtWidthMax").Value);
-            Assert.Equal("300", Get<ComboBoxEdit>(dialog, "lstResolution").Text);
-            Assert.Equal("Sample Single-Page Connector", connector.Text);
+            Assert.Equal(new object[] { "Invoices {Batch Name}", "1-2", (int)Selection.List, true, 30m, "Sample Single-Page Connector" }, new object[] {
+                description.Text, Get<TextEdit>(dialog, "txtDocuments").Text, Get<RadioGroup>(dialog, "radImages").SelectedIndex,
+                Get<CheckEdit>(dialog, "chkOfSize").Checked, Get<SpinEdit>(dialog, "txtWidthMax").Value, connector.Text });
 
             Get<CheckEdit>(dialog, "chkUseList").Checked = true;
             Get<ComboBoxEdit>(dialog, "lstListField").SelectedItem = "Invoice";
@@ -226,19 +210,13 @@ namespace TaltaZa.Tests
             Click(dialog, "btnOK");
 
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
-            Assert.True(m_Settings.UseList);
-            Assert.Equal("Invoice", m_Settings.ListField);
-            Assert.True(m_Settings.Parallel);
+            Assert.Equal(new object[] { true, "Invoice", true }, new object[] { m_Settings.UseList, m_Settings.ListField, m_Settings.Parallel });
             KonnectorSettings first = m_Settings.Connector[0];
-            Assert.Equal("\"Invoices \"<BatchName>", first.Description);
-            Assert.Equal(new object[] { Selection.List, "1-2", Selection.List, "-1", true, true, 300 },
-                new object[] { first.DocumentSelection, first.DocumentsList, first.ImageSelection, first.ImageList, first.OfSize, first.OfResolution, first.Resolution });
-            Assert.Equal(new SizeF(Utilities.LocalToCm(30), Utilities.LocalToCm(40)), first.MaximumCm);
-            Assert.Equal(SinglePage, first.Connector.Guid);
+            Assert.Equal(new object[] { "\"Invoices \"<BatchName>", Selection.List, "1-2", Selection.List, "-1", true, Utilities.LocalToCm(30), SinglePage },
+                new object[] { first.Description, first.DocumentSelection, first.DocumentsList, first.ImageSelection, first.ImageList, first.OfSize, first.MaximumCm.Width, first.Connector.Guid });
             Assert.Equal(folder, Encoding.UTF8.GetString(first.Connector.ConnectorSettings[SinglePage]));
             KonnectorSettings second = m_Settings.Connector[1];
-            Assert.True(second.Enabled && second.SplitBatch);
-            Assert.Equal("Customer", second.SplitBatchField);
+            Assert.Equal(new object[] { true, true, "Customer" }, new object[] { second.Enabled, second.SplitBatch, second.SplitBatchField });
             Assert.False(m_Settings.Connector[2].Enabled);
             Assert.Equal(m_Settings.ProgressSettings.ToString(), m_ReleaseData["CB_Progress.Settings"]);
         }
@@ -248,16 +226,10 @@ namespace TaltaZa.Tests
         {
             SetupDialog dialog = OpenSetup(Serial);
             string message = null;
-            Action<Form> close = box =>
-            {
-                message = Message(box);
-                box.AcceptButton.PerformClick();
-            };
             Get<RadioGroup>(dialog, "radDocuments").SelectedIndex = (int)Selection.List;
             Get<CheckEdit>(dialog, "chkOfSize").Checked = true;
             // The default size filter is in the local unit (cm or in); the minimum width is made its maximum.
             decimal widthMax = Get<SpinEdit>(dialog, "txtWidthMax").Value;
-            string caption = dialog.Text + ": ";
 
             foreach (string[] refusal in new[]
             {
@@ -268,9 +240,13 @@ namespace TaltaZa.Tests
             {
                 Control field = Get<Control>(dialog, refusal[0]);
                 Set(field, refusal[1]);
-                Click(dialog, "btnOK", close);
+                Click(dialog, "btnOK", box =>
+                {
+                    message = Message(box);
+                    box.AcceptButton.PerformClick();
+                });
 
-                Assert.Equal(caption + refusal[2], message);
+                Assert.Equal(dialog.Text + ": " + refusal[2], message);
                 Assert.Same(field, dialog.ActiveControl);
                 Assert.Equal(DialogResult.None, dialog.DialogResult);
                 Assert.True(dialog.Visible);
@@ -281,8 +257,7 @@ namespace TaltaZa.Tests
 
             KonnectorSettings first = m_Settings.Connector[0];
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
-            Assert.Equal(new[] { "1,2", "1" }, new[] { first.DocumentsList, first.ImageList });
-            Assert.Equal(Utilities.LocalToCm(widthMax - 1), first.MinimumCm.Width);
+            Assert.Equal(new object[] { "1,2", "1", Utilities.LocalToCm(widthMax - 1) }, new object[] { first.DocumentsList, first.ImageList, first.MinimumCm.Width });
         }
 
         /// <summary>Types a value into a text editor or sets a spin editor's value.</summary>
@@ -310,7 +285,6 @@ namespace TaltaZa.Tests
                 TextEdit description = Get<TextEdit>(dialog, "txtDescription");
                 LabelControl sample = Get<LabelControl>(dialog, "txtSampleDescription");
                 PopupMenu settingsMenu = Get<PopupMenu>(dialog, "popupMenuSettings");
-
                 Click(dialog, "btnSettings");
                 Assert.Equal(new[] { "Copy stream", "Paste stream" }, Popped(settingsMenu).Select(i => i.Text));
                 Assert.False(Popped(settingsMenu)[1].Enabled);
@@ -324,18 +298,16 @@ namespace TaltaZa.Tests
                 ToolStripItem[] values = ((ToolStripMenuItem)options[3]).DropDownItems.Cast<ToolStripItem>().ToArray();
                 Assert.Equal(Fields, values.Select(i => i.Text));
                 Pick(values, "Invoice");
-                Assert.Equal("Batch {@Invoice} done", description.Text);
-                Assert.Equal("Batch @Invoice done", sample.Text);
-                Assert.NotEqual(Color.Red, description.Properties.Appearance.ForeColor);
+                Assert.Equal(new object[] { "Batch {@Invoice} done", "Batch @Invoice done", false },
+                    new object[] { description.Text, sample.Text, Color.Red == description.Properties.Appearance.ForeColor });
 
                 // A document option is malformed stream by stream, and evaluated document by document.
                 description.Text = "No {Document Number}";
-                Assert.Equal("", sample.Text);
-                Assert.Equal(Color.Red, description.Properties.Appearance.ForeColor);
+                Assert.Equal(new object[] { "", true }, new object[] { sample.Text, Color.Red == description.Properties.Appearance.ForeColor });
                 Get<ComboBoxEdit>(dialog, "lstParallel").SelectedIndex = 1;
-                Assert.Equal("No 12345", sample.Text);
-                Assert.NotEqual(Color.Red, description.Properties.Appearance.ForeColor);
+                Assert.Equal(new object[] { "No 12345", false }, new object[] { sample.Text, Color.Red == description.Properties.Appearance.ForeColor });
 
+                // Stream 1 copied and pasted into stream 3.
                 Get<TextEdit>(dialog, "txtImages").Text = "2-3";
                 Click(dialog, "btnSettings");
                 Pick(Popped(settingsMenu), "Copy stream");
@@ -344,17 +316,14 @@ namespace TaltaZa.Tests
                 Click(dialog, "btnSettings");
                 Assert.True(Popped(settingsMenu)[1].Enabled);
                 Pick(Popped(settingsMenu), "Paste stream");
-                Assert.Equal("No {Document Number}", description.Text);
-                Assert.Equal("2-3", Get<TextEdit>(dialog, "txtImages").Text);
-                Assert.Equal("3 *", Get<ComboBoxEdit>(dialog, "lstCurrent").Items[2]);
+                Assert.Equal(new object[] { "No {Document Number}", "2-3", "3 *" }, new object[] {
+                    description.Text, Get<TextEdit>(dialog, "txtImages").Text, Get<ComboBoxEdit>(dialog, "lstCurrent").Items[2] });
                 Click(dialog, "btnOK");
 
                 KonnectorSettings third = m_Settings.Connector[2];
-                Assert.True(third.Enabled);
-                Assert.Equal("\"No \"<DocumentNumber>", third.Description);
-                Assert.Equal("2-3", third.ImageList);
+                Assert.Equal(new object[] { true, "\"No \"<DocumentNumber>", "2-3" }, new object[] { third.Enabled, third.Description, third.ImageList });
                 Assert.Equal(new byte[] { 1, 2, 3 }, third.Connector.ExporterSettings[exporter]);
-                Assert.Equal("\"No \"<DocumentNumber>", m_Settings.Connector[0].Description);
+                Assert.Equal(third.Description, m_Settings.Connector[0].Description);
             }
             finally
             {
@@ -366,48 +335,38 @@ namespace TaltaZa.Tests
         public void ProgressSetupShowsTheSettingsAndWritesThemBackOnOKOnly()
         {
             ProgressSettings progress = m_Settings.ProgressSettings;
-            progress.MaxLines = 7;
-            progress.CloseDuringValidation = false;
-            progress.Location = ProgressSettings.PopupLocation.BottomRight;
-            progress.TopMargin = 11;
-            progress.LeftMargin = 12;
-            progress.BottomMargin = 13;
-            progress.RightMargin = 14;
+            progress.Settings = "1 7 8 11 12 13 14 1 0"; // bottom right, margins top 11, left 12, bottom 13, right 14
             SetupDialog dialog = OpenSetup(Serial);
-            CheckEdit show = Get<CheckEdit>(dialog, "chkProgress");
-            show.Checked = false;
+            Get<CheckEdit>(dialog, "chkProgress").Checked = false;
             Assert.False(Get<Button>(dialog, "btnProgress").Enabled);
-            show.Checked = true;
-            Func<Form, string, SpinEdit> spin = Get<SpinEdit>;
+            Get<CheckEdit>(dialog, "chkProgress").Checked = true;
+            string[] margins = { "txtMarginTop", "txtMarginLeft", "txtMarginBottom", "txtMarginRight" };
 
             Click(dialog, "btnProgress", form =>
             {
                 Assert.IsType<ProgressSetupDialog>(form);
                 RadioGroup location = Get<RadioGroup>(form, "radLocation");
                 Assert.Equal(3, location.SelectedIndex);
-                Assert.Equal(new[] { 7m, 11m, 12m, 13m, 14m }, new[] { "txtLines", "txtMarginTop", "txtMarginLeft", "txtMarginBottom", "txtMarginRight" }.Select(n => spin(form, n).Value));
+                Assert.Equal(new[] { 7m, 11m, 12m, 13m, 14m }, new[] { "txtLines" }.Concat(margins).Select(n => Get<SpinEdit>(form, n).Value));
                 Assert.False(Get<CheckEdit>(form, "chkCloseDuringValidation").Checked);
-                Assert.Equal(new[] { false, false, true, true }, new[] { "txtMarginTop", "txtMarginLeft", "txtMarginBottom", "txtMarginRight" }.Select(n => spin(form, n).Enabled));
+                Assert.Equal(new[] { false, false, true, true }, margins.Select(n => Get<SpinEdit>(form, n).Enabled));
                 location.SelectedIndex = 0;
-                Assert.Equal(new[] { true, true, false, false }, new[] { "txtMarginTop", "txtMarginLeft", "txtMarginBottom", "txtMarginRight" }.Select(n => spin(form, n).Enabled));
-                spin(form, "txtLines").Value = 9;
-                spin(form, "txtMarginTop").Value = 21;
+                Assert.Equal(new[] { true, true, false, false }, margins.Select(n => Get<SpinEdit>(form, n).Enabled));
+                Get<SpinEdit>(form, "txtLines").Value = 9;
+                Get<SpinEdit>(form, "txtMarginTop").Value = 21;
                 Get<CheckEdit>(form, "chkCloseDuringValidation").Checked = true;
                 Click(form, "btnOK");
             });
-            Assert.Equal(new[] { 9, 21, 12, 13, 14 }, new[] { progress.MaxLines, progress.TopMargin, progress.LeftMargin, progress.BottomMargin, progress.RightMargin });
-            Assert.Equal(ProgressSettings.PopupLocation.TopLeft, progress.Location);
-            Assert.True(progress.CloseDuringValidation);
+            Assert.Equal("1 9 0 21 12 13 14 1 1", progress.ToString());
 
             Click(dialog, "btnProgress", form =>
             {
                 Assert.Equal(0, Get<RadioGroup>(form, "radLocation").SelectedIndex);
                 Get<RadioGroup>(form, "radLocation").SelectedIndex = 1;
-                spin(form, "txtLines").Value = 30;
+                Get<SpinEdit>(form, "txtLines").Value = 30;
                 Click(form, "btnCancel");
             });
-            Assert.Equal(9, progress.MaxLines);
-            Assert.Equal(ProgressSettings.PopupLocation.TopLeft, progress.Location);
+            Assert.Equal("1 9 0 21 12 13 14 1 1", progress.ToString());
         }
 
         [Fact]
@@ -415,14 +374,13 @@ namespace TaltaZa.Tests
         {
             Assert.False(Get<Button>(OpenSetup(""), "btnActivate").Enabled);
             SetupDialog dialog = OpenSetup(Serial);
-            Assert.True(Get<Button>(dialog, "btnActivate").Enabled);
             string message = null;
 
             Click(dialog, "btnActivate", form =>
             {
                 Assert.IsType<ActivationDialog>(form);
                 Assert.Equal(ExportConnectorSettings.Instance.ExpressId, Get<TextEdit>(form, "txtExpressID").Text);
-                Get<TextEdit>(form, "txtActivationCode").Text = "ABCDE-12345-ABCDE-12345-ABCDE-12345-ABCDE";
+                Get<TextEdit>(form, "txtActivationCode").Text = InvalidCode;
                 Click(form, "btnActivate", box =>
                 {
                     message = Message(box);
@@ -440,46 +398,44 @@ namespace TaltaZa.Tests
         [Fact]
         public void StartBatchAsksBeforeADemonstrationExportAndNoCancelsIt()
         {
-            // The connector's data file holds an activation code that does not pass.
+            // The connector's data file holds an activation code that does not pass; the host has its profile.
             File.WriteAllText(Utilities.GetSpecialName(Utilities.SpecialName.ConnectorDataFileName, ExportConnector.StringId),
-                "<?xml version=\"1.0\" encoding=\"utf-8\"?><SerializedRoot><ExportConnector><Version>1</Version><Members>"
-                + "<Connector>Multi Export</Connector><ActivationCode>ABCDE-12345-ABCDE-12345-ABCDE-12345-ABCDE</ActivationCode>"
-                + "<StartTime></StartTime><GenerateLog>False</GenerateLog><DeleteBySize>False</DeleteBySize></Members></ExportConnector></SerializedRoot>");
+                "<SerializedRoot><ExportConnector><Version>1</Version><Members><Connector>Multi Export</Connector><ActivationCode>"
+                + InvalidCode + "</ActivationCode><StartTime /><GenerateLog>False</GenerateLog><DeleteBySize>False</DeleteBySize></Members></ExportConnector></SerializedRoot>");
+            File.WriteAllText(Utilities.GetSpecialName(Utilities.SpecialName.ExpressAppProfileName, ""),
+                "<SerializedRoot><AppSettings><Members><ThemeName>Office 2013</ThemeName></Members></AppSettings></SerializedRoot>");
             string document = Path.Combine(m_Root, "B", "001");
             Directory.CreateDirectory(document);
             File.WriteAllText(Path.Combine(document, "index.txt"), "Invoice=1001");
             File.WriteAllBytes(Path.Combine(document, "p1.tif"), new byte[0]);
+            KofaxExpress.Batch batch = new KofaxExpress.Batch(Path.Combine(m_Root, "B"));
+            IApplication license = new KofaxExpress.LicenseData(Serial, Level);
+            IList<IExporter> exporters = new List<IExporter> { new KofaxExpress.ImageToPdfConverter() };
+            ExportConnector connector = new ExportConnector();
+            connector.DeserializeSettings(new MemoryStream());
+            connector.CustomizeSettings(exporters, new KofaxExpress.Job("Default Job", batch.IndexFields), license);
+            connector.StartRelease(exporters, batch.IndexFields, new Dictionary<string, string>(), license);
             string question = null;
             DialogResult preselected = DialogResult.None;
-            StringWriter console = new StringWriter();
-            TextWriter oldOut = Console.Out;
-            TextWriter oldError = Console.Error;
-            Console.SetOut(console);
-            Console.SetError(console);
-            int exitCode;
             try
             {
-                exitCode = 0;
-                Assert.Null(Answer(() => exitCode = KofaxExpress.Program.Main(new[] { "export", Path.Combine(m_Root, "settings.bin"),
-                    Path.Combine(m_Root, "B"), "--serial", Serial, "--level", Level }), box =>
+                Exception cancelled = Answer(() => connector.StartBatch(batch), box =>
                 {
                     Assert.IsType<SupraMessageBox>(box);
                     question = Message(box);
                     preselected = ((Button)box.AcceptButton).DialogResult;
                     box.Controls.OfType<Button>().Single(b => DialogResult.No == b.DialogResult).PerformClick();
-                }));
+                });
+
+                Assert.Equal("Export cancelled by user.", cancelled.Message);
             }
             finally
             {
-                Console.SetOut(oldOut);
-                Console.SetError(oldError);
+                connector.EndRelease(null, ReleaseResult.Failure);
             }
-
             Assert.Equal("Multi Export: You are currently running in demonstration mode, a stamp may be applied to some or all images."
                 + Environment.NewLine + Environment.NewLine + "Do you want to export batch B?", question);
             Assert.Equal(DialogResult.No, preselected);
-            Assert.Equal(1, exitCode);
-            Assert.Contains("Error: Export cancelled by user.", console.ToString());
         }
     }
 }

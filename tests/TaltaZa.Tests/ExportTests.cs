@@ -290,5 +290,111 @@ namespace TaltaZa.Tests
             Assert.Equal(texts.SelectMany(text => new[] { "Default Job - P", text, "----" }), File.ReadAllLines(Out("progress.log")));
             Assert.Empty(System.Diagnostics.Process.GetProcessesByName("CB_Progress"));
         }
+    
+        /// <summary>A 400 x 300 page at 200 dpi: black top left, faint grey (200) bottom right, else white.</summary>
+        private static void WriteMarkedPage(string file, bool bitonal)
+        {
+            using (LibTiff tif = LibTiff.Open(file, "w"))
+            {
+                tif.SetField(TiffTag.IMAGEWIDTH, 400);
+                tif.SetField(TiffTag.IMAGELENGTH, 300);
+                tif.SetField(TiffTag.SAMPLESPERPIXEL, bitonal ? 1 : 3);
+                tif.SetField(TiffTag.BITSPERSAMPLE, bitonal ? 1 : 8);
+                tif.SetField(TiffTag.PHOTOMETRIC, bitonal ? Photometric.MINISWHITE : Photometric.RGB);
+                tif.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+                tif.SetField(TiffTag.ROWSPERSTRIP, 300);
+                tif.SetField(TiffTag.XRESOLUTION, 200f);
+                tif.SetField(TiffTag.YRESOLUTION, 200f);
+                tif.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+                for (int y = 0; y < 300; y++)
+                {
+                    byte[] row = new byte[bitonal ? 50 : 1200];
+                    for (int x = 0; x < 400; x++)
+                    {
+                        byte grey = (byte)(x < 80 && y < 60 ? 0 : x >= 320 && y >= 240 ? 200 : 255);
+                        if (bitonal)
+                        {
+                            row[x / 8] |= (byte)(grey == 0 ? 0x80 >> (x % 8) : 0);
+                        }
+                        else
+                        {
+                            row[3 * x] = row[3 * x + 1] = row[3 * x + 2] = grey;
+                        }
+                    }
+                    tif.WriteScanline(row, y);
+                }
+            }
+        }
+
+        /// <summary>The exported page's bits per sample, compression, resolution and pixels (top row first).</summary>
+        private static int[] Page(string file, out string format)
+        {
+            using (LibTiff tif = LibTiff.Open(file, "r"))
+            {
+                int width = tif.GetField(TiffTag.IMAGEWIDTH)[0].ToInt();
+                int height = tif.GetField(TiffTag.IMAGELENGTH)[0].ToInt();
+                format = string.Format("{0}x{1} {2}bit {3} {4}dpi", width, height, tif.GetField(TiffTag.BITSPERSAMPLE)[0].ToInt(),
+                    (Compression)tif.GetField(TiffTag.COMPRESSION)[0].ToInt(), tif.GetField(TiffTag.XRESOLUTION)[0].ToFloat());
+                int[] raster = new int[width * height];
+                Assert.True(tif.ReadRGBAImageOriented(width, height, raster, Orientation.TOPLEFT));
+                return raster.Select(p => p & 0xFFFFFF).ToArray();
+            }
+        }
+
+        private string Exported(string stream, int page)
+        {
+            return Directory.GetFiles(Path.Combine(Out(stream), "W", "001"), page.ToString("00") + "_*.tif").Single();
+        }
+
+        [Fact]
+        public void ColourPagesAreConvertedToBlackAndWhiteOrRescaled()
+        {
+            Directory.CreateDirectory(Path.Combine(m_Root, "W", "001"));
+            File.WriteAllText(Path.Combine(m_Root, "W", "001", "index.txt"), "Invoice=1");
+            WriteMarkedPage(Path.Combine(m_Root, "W", "001", "p1.tif"), false);
+            WriteMarkedPage(Path.Combine(m_Root, "W", "001", "p2.tif"), true);
+            KonnectorSettings low = Stream(MultiPage, Out("low"));
+            low.ConvertToBw = true;
+            low.FaintText = 0;
+            KonnectorSettings high = Stream(MultiPage, Out("high"));
+            high.ConvertToBw = true;
+            high.FaintText = 2;
+            KonnectorSettings half = Stream(MultiPage, Out("half"));
+            half.Rescale = true;
+            half.Scale = 3;
+            half.Quality = 75;
+
+            Assert.True(0 == Export(Settings(true, Stream(MultiPage, Out("plain")), low, high, half), "W"), m_Console);
+
+            string format;
+            int[] lowPixels = Page(Exported("low", 1), out format);
+            Assert.Matches("^400x300 1bit .* 200dpi$", format);
+            int[] highPixels = Page(Exported("high", 1), out format);
+            Assert.Equal(0, lowPixels[20 * 400 + 20]);
+            Assert.Equal(0xFFFFFF, lowPixels[280 * 400 + 380]);
+            Assert.Equal(0, highPixels[20 * 400 + 20]);
+            Assert.Equal(0, highPixels[280 * 400 + 380]);
+            Page(Exported("half", 1), out format);
+            Assert.Equal("200x150 8bit JPEG 100dpi", format);
+            // Bitonal pages are neither converted nor rescaled.
+            byte[] bitonal = File.ReadAllBytes(Exported("plain", 2));
+            Assert.Equal(bitonal, File.ReadAllBytes(Exported("low", 2)));
+            Assert.Equal(bitonal, File.ReadAllBytes(Exported("half", 2)));
+        }
+
+        [Fact]
+        public void BitonalRenderingOfAMissingPdfFails()
+        {
+            TempDirectory.Open(ExportConnector.StringId, 769999999);
+            try
+            {
+                Assert.Equal("Unable to process the image.",
+                    Assert.Throws<Exception>(() => GALRANIA.Common.PdfLib.PdfFile.ToBitonal(Out("missing.pdf"))).Message);
+            }
+            finally
+            {
+                TempDirectory.Close();
+            }
+        }
     }
 }

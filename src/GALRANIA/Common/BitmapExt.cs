@@ -89,8 +89,7 @@ namespace GALRANIA.Common
                     Array.Clear(bits, 0, bits.Length);
                     for (int x = 0; x < width; x++)
                     {
-                        int luminance = (bgr[x * 3 + 2] * 299 + bgr[x * 3 + 1] * 587 + bgr[x * 3] * 114 + 500) / 1000;
-                        if (threshold <= luminance)
+                        if (threshold <= Luminance(bgr[x * 3 + 2], bgr[x * 3 + 1], bgr[x * 3]))
                         {
                             bits[x >> 3] |= (byte)(0x80 >> (x & 7)); // white
                         }
@@ -108,6 +107,14 @@ namespace GALRANIA.Common
                 }
             }
             return bitonal;
+        }
+
+        /// <summary>
+        /// The luminance (0-255) of a colour.
+        /// </summary>
+        internal static int Luminance(int r, int g, int b)
+        {
+            return (r * 299 + g * 587 + b * 114 + 500) / 1000;
         }
 
         /// <summary>

@@ -225,10 +225,7 @@ namespace GALRANIA.Common
                     }
                     if (minIsWhite)
                     {
-                        for (int i = 0; i < rowBytes; i++)
-                        {
-                            row[i] = (byte)~row[i];
-                        }
+                        Invert(row, rowBytes);
                     }
                     Marshal.Copy(row, 0, new IntPtr(data.Scan0.ToInt64() + (long)y * data.Stride), rowBytes);
                 }
@@ -325,10 +322,7 @@ namespace GALRANIA.Common
                     Marshal.Copy(new IntPtr(data.Scan0.ToInt64() + (long)y * data.Stride), row, 0, rowBytes);
                     if (invert)
                     {
-                        for (int i = 0; i < rowBytes; i++)
-                        {
-                            row[i] = (byte)~row[i];
-                        }
+                        Invert(row, rowBytes);
                     }
                     if (!tif.WriteScanline(row, y))
                     {
@@ -339,6 +333,14 @@ namespace GALRANIA.Common
             finally
             {
                 bitmap.UnlockBits(data);
+            }
+        }
+
+        private static void Invert(byte[] row, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                row[i] = (byte)~row[i];
             }
         }
 
@@ -381,7 +383,7 @@ namespace GALRANIA.Common
                         int b = bgr[x * 3], g = bgr[x * 3 + 1], r = bgr[x * 3 + 2];
                         if (grey)
                         {
-                            row[x] = (byte)((r * 299 + g * 587 + b * 114 + 500) / 1000);
+                            row[x] = (byte)BitmapExt.Luminance(r, g, b);
                         }
                         else
                         {

@@ -445,11 +445,10 @@ namespace DevExpress.XtraEditors
             Label label = new Label();
             label.Text = args.Text;
             label.UseMnemonic = false;
-            label.AutoSize = true;
-            label.MaximumSize = new Size(400, 0);
-            label.Location = new Point(textLeft, margin);
+            // Measured with word wrap at 400 pixels, so that wrapped and empty lines all count.
+            Size textSize = TextRenderer.MeasureText(args.Text, label.Font, new Size(400, 0), TextFormatFlags.WordBreak);
+            label.Bounds = new Rectangle(new Point(textLeft, margin), textSize);
             Controls.Add(label);
-            Size textSize = label.PreferredSize;
             if (textSize.Height < iconHeight)
             {
                 label.Top += (iconHeight - textSize.Height) / 2;

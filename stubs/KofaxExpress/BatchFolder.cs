@@ -9,13 +9,13 @@ using Kofax.Eclipse.Base;
 namespace KofaxExpress
 {
     /// <summary>
-    /// A batch read from a folder: each subfolder (name order) is a document, its image files
+    /// A batch read from a folder: each subfolder (name order) is a document, its TIFF files
     /// (name order) are the pages, and its index.txt ("Label=Value" lines) gives the index values.
     /// The index fields are the labels in order of first appearance.
     /// </summary>
     public class Batch : IBatch
     {
-        private static readonly string[] ImageExtensions = { ".tif", ".tiff", ".png", ".jpg" };
+        private static readonly string[] ImageExtensions = { ".tif", ".tiff" };
         private readonly string m_Name;
         private readonly DateTime m_CreationDateTime;
         private readonly IIndexField[] m_IndexFields;

@@ -24,6 +24,7 @@ namespace TaltaZa.Tests
         [InlineData("0", "This is an invalid list.")]
         [InlineData("1,,2", "This is an invalid list.")]
         [InlineData("1 2", "This is an invalid list.")]
+        [InlineData("1-99999999999", "This is an invalid list.")]
         public void RejectsMalformedLists(string list, string message)
         {
             Assert.Equal(message, Assert.Throws<InvalidListException>(() => NumberList.Evaluate(list, 10)).Message);

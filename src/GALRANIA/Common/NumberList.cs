@@ -92,8 +92,7 @@ namespace GALRANIA.Common
     }
     /// <summary>
     /// A leading minus marks a position counted from the end. The digits consumed are parsed as one
-    /// value. Too many digits makes Convert.ToInt32 throw OverflowException, not
-    /// InvalidListException.
+    /// value. Too many digits for an int make the list invalid.
     /// </summary>
     private static string GetNumber(string str, out int value)
     {
@@ -107,7 +106,8 @@ namespace GALRANIA.Common
       str = GetDigits(str);
       // The parsed text is the part GetDigits consumed. With "12-5", str becomes "-5" and "12" is
       // converted.
-      value = (neg ? -1 : 1) * Convert.ToInt32(value2.Substring(0, value2.Length - str.Length));
+      if (!int.TryParse(value2.Substring(0, value2.Length - str.Length), out value)) throw new InvalidListException();
+      value *= neg ? -1 : 1;
       return GetSpaces(str);
     }
     /// <summary>

@@ -396,5 +396,11 @@ namespace TaltaZa.Tests
                 TempDirectory.Close();
             }
         }
+
+        [Fact]
+        public void PdfTextOutsideAsciiIsBigEndianBehindItsMark()
+        {
+            Assert.Equal(new byte[] { 0xFE, 0xFF, 0x30, 0xA2, 0, 0x41 }, GALRANIA.Common.PdfLib.EncodingPdfText.GetBytes("\u30A2A"));
+        }
     }
 }

@@ -7,17 +7,17 @@ namespace GALRANIA.Common.PdfLib
     {
         /// <summary>
         /// Plain ASCII is returned as it is. If the ASCII round trip changes the text, the text is
-        /// written as UTF-16 little-endian behind an FF FE byte-order mark.
+        /// written as UTF-16 big-endian behind an FE FF byte-order mark, as PDF text strings require.
         /// </summary>
         internal static byte[] GetBytes(string text)
         {
             byte[] asciiString = Encoding.ASCII.GetBytes(text);
             if (text != Encoding.ASCII.GetString(asciiString))
             {
-                byte[] unicodeString = Encoding.Unicode.GetBytes(text);
+                byte[] unicodeString = Encoding.BigEndianUnicode.GetBytes(text);
                 asciiString = new byte[unicodeString.Length + 2];
-                asciiString[1] = 0xfe;
-                asciiString[0] = 0xff;
+                asciiString[0] = 0xfe;
+                asciiString[1] = 0xff;
                 Array.Copy(unicodeString, 0, asciiString, 2, unicodeString.Length);
             }
             return asciiString;

@@ -260,6 +260,25 @@ namespace TaltaZa.Tests
             Assert.Equal(new object[] { "1,2", "1", Utilities.LocalToCm(widthMax - 1) }, new object[] { first.DocumentsList, first.ImageList, first.MinimumCm.Width });
         }
 
+        [Fact]
+        public void SwitchingStreamsKeepsAConnectorThatIsNotInstalledAndTheResolutionForText()
+        {
+            Guid missing = Guid.NewGuid();
+            m_Settings.Connector[0].Connector.Guid = missing;
+            SetupDialog dialog = OpenSetup(Serial);
+            ComboBoxEdit current = Get<ComboBoxEdit>(dialog, "lstCurrent");
+            Assert.Equal("", Get<ComboBoxEdit>(dialog, "lstConnector").Text);
+            Click(dialog, "btnConnectorSetup");
+            current.SelectedIndex = 1;
+            Get<ComboBoxEdit>(dialog, "lstResolution").Text = "abc";
+            current.SelectedIndex = 0;
+            Click(dialog, "btnOK");
+
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal(missing, m_Settings.Connector[0].Connector.Guid);
+            Assert.Equal(200, m_Settings.Connector[1].Resolution);
+        }
+
         /// <summary>Types a value into a text editor or sets a spin editor's value.</summary>
         private static void Set(Control field, string value)
         {

@@ -312,17 +312,19 @@ namespace TaltaZa.Dialog
             settings.MinimumCm = MinimumCm;
             settings.MaximumCm = MaximumCm;
             settings.OfResolution = chkResolution.Checked;
-            // The resolution combo accepts typed text, which must convert to an integer.
-            settings.Resolution = Convert.ToInt32(lstResolution.Text);
+            // The resolution combo accepts typed text; text that is not an integer keeps the stored
+            // resolution.
+            int resolution;
+            if (int.TryParse(lstResolution.Text, out resolution)) settings.Resolution = resolution;
             settings.Rescale = chkScale.Checked;
             settings.Scale = lstScale.SelectedIndex;
             // The spin editor limits quality to 50–100.
             settings.Quality = Convert.ToInt32(txtQuality.Value);
             settings.ConvertToBw = chkConvertBw.Checked;
             settings.FaintText = lstFaintText.SelectedIndex;
-            // Only the Guid of the chosen connector is replaced. Its exporter settings are left
-            // untouched here.
-            settings.Connector.Guid = Connector;
+            // Only the Guid of the chosen connector is replaced, and only when one is chosen: a
+            // connector that is not installed stays. Its exporter settings are left untouched here.
+            if (null != lstConnector.SelectedItem) settings.Connector.Guid = Connector;
             // The connector data currently being edited, which btnConnectorSetup_Click may have
             // replaced.
             settings.Connector.ConnectorSettings = m_ConnectorSettings;
@@ -371,6 +373,8 @@ namespace TaltaZa.Dialog
         private readonly IJob m_Job;
         private void btnConnectorSetup_Click(object sender, EventArgs e)
         {
+            // A connector that is not installed is not chosen and has no setup.
+            if (null == lstConnector.SelectedItem) return;
             // Progress settings travel through the release data so the connector's own setup can
             // read and change them. They are read back afterwards.
             Utilities.SetKey(m_ReleaseData, "CB_Progress.Settings", m_Settings.ProgressSettings.ToString());

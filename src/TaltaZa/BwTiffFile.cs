@@ -30,27 +30,38 @@ namespace TaltaZa
             FileName = TempDirectory.NewShortFileName(@".tif");
 
             Tiff srcPageTiff = new Tiff(srcPage.OutputFileName);
-            // Monochrome pages are copied as they are; only colour or grey pages go through the
-            // converter and are made bitonal.
-            if (ColorMode.BitonalWithByteAligned == srcPageTiff.ColorMode)
+            try
             {
-                File.Copy(srcPage.OutputFileName, FileName);
+                // Monochrome pages are copied as they are; only colour or grey pages go through the
+                // converter and are made bitonal.
+                if (ColorMode.BitonalWithByteAligned == srcPageTiff.ColorMode)
+                {
+                    File.Copy(srcPage.OutputFileName, FileName);
+                }
+                else
+                {
+                    string file = pdfConverter.Convert(srcPage, faintText);
+                    try
+                    {
+                        Bitmap bitmap = PdfFile.ToBitonal(file);
+                        // The bitonal bitmap keeps the source page's resolution so the new TIFF has the
+                        // same physical size.
+                        bitmap.SetResolution(srcPageTiff.XResolution, srcPageTiff.YResolution);
+                        srcPageTiff.Bitmap = bitmap;
+                        srcPageTiff.Save(FileName);
+                    }
+                    finally
+                    {
+                        // The intermediate converter file is removed, whether or not the TIFF was saved.
+                        File.Delete(file);
+                    }
+                }
             }
-            else
+            finally
             {
-                string file = pdfConverter.Convert(srcPage, faintText);
-                Bitmap bitmap = PdfFile.ToBitonal(file);
-                // The bitonal bitmap keeps the source page's resolution so the new TIFF has the
-                // same physical size.
-                bitmap.SetResolution(srcPageTiff.XResolution, srcPageTiff.YResolution);
-                srcPageTiff.Bitmap = bitmap;
-                srcPageTiff.Save(FileName);
-                // The intermediate converter file is removed once the TIFF is saved; if an earlier
-                // step throws, it is left behind.
-                File.Delete(file);
+                // Runs on both branches, releasing the bitmap held by the source TIFF.
+                srcPageTiff.DisposeBitmap();
             }
-            // Runs on both branches, releasing the bitmap held by the source TIFF.
-            srcPageTiff.DisposeBitmap();
         }
     }
 }

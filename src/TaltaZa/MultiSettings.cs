@@ -210,7 +210,10 @@ namespace TaltaZa
         {
             ExportConnectorSettings.CreateInstance(stringId, licenseData.SerialNumber, licenseData.LicenseLevel);
             ExportConnectorSettings.Instance.Save();
-            new Dialog.SetupDialog(this, connector, job, releaseData, licenseData).ShowDialog();
+            using (Dialog.SetupDialog setupDialog = new Dialog.SetupDialog(this, connector, job, releaseData, licenseData))
+            {
+                setupDialog.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -66,13 +66,15 @@ namespace GALRANIA.Common
 
             if (IntPtr.Zero == progressWindow)
             {
-                Process iView = new Process();
-                iView.StartInfo.FileName    = Path.Combine(Application.StartupPath, "CB_Progress.exe");
-                iView.StartInfo.Arguments   = @"/GALRANIA 1 "+settings;
-                iView.Start();
-                // Returns once the new process's message loop is idle, but its window may not have
-                // its title yet, hence the search below with a timeout.
-                iView.WaitForInputIdle();
+                using (Process iView = new Process())
+                {
+                    iView.StartInfo.FileName    = Path.Combine(Application.StartupPath, "CB_Progress.exe");
+                    iView.StartInfo.Arguments   = @"/GALRANIA 1 "+settings;
+                    iView.Start();
+                    // Returns once the new process's message loop is idle, but its window may not have
+                    // its title yet, hence the search below with a timeout.
+                    iView.WaitForInputIdle();
+                }
 
                 // Waits up to about 30 seconds, checking every 200 ms.
                 progressWindow = ProgressWindow(30, "CB_Progress");
@@ -99,10 +101,12 @@ namespace GALRANIA.Common
         internal static void Close()
         {
         // Get First Window
-            for (   IntPtr  childWindow = GetWindow(GetDesktopWindow(), GetWindowMode.Child);
+            for (   IntPtr  childWindow = GetWindow(GetDesktopWindow(), GetWindowMode.Child), nextWindow;
                             IntPtr.Zero != childWindow;
-                            childWindow = GetWindow(childWindow, GetWindowMode.Next))
+                            childWindow = nextWindow)
             {
+                // The next window is taken before this one may close: a closed window has no next.
+                nextWindow  = GetWindow(childWindow, GetWindowMode.Next);
                 string  windowText  = GetWindowText(childWindow);
 
                 // A title match alone is not enough: the window must also belong to a process
@@ -111,7 +115,7 @@ namespace GALRANIA.Common
                 {
                     SendMessage(childWindow, WM_RCV_CLOSE, IntPtr.Zero, IntPtr.Zero);
 
-                    // Gives the window time to close before the walk goes on from this handle.
+                    // Gives the window time to close before the walk goes on.
                     Thread.Sleep(500);
                 }
             }

@@ -63,8 +63,8 @@ namespace GALRANIA.Common
                 this.Location = PopupLocation.BottomRight;
                 this.TopMargin = 15;
                 this.LeftMargin = 15;
-                this.BottomMargin = 40;
-                this.RightMargin = 50;
+                this.BottomMargin = 50;
+                this.RightMargin = 40;
             }
         }
 
@@ -105,8 +105,8 @@ namespace GALRANIA.Common
         }
 
         /// <summary>
-        /// Needs at least seven numeric tokens, or it throws. Text with only seven tokens, or no
-        /// "1" marker, leaves CloseDuringValidation true.
+        /// Needs at least seven numeric tokens, or it throws. Text with fewer than nine tokens, or
+        /// no "1" marker, leaves CloseDuringValidation true.
         /// </summary>
         public string Settings
         {
@@ -121,7 +121,7 @@ namespace GALRANIA.Common
                 this.BottomMargin = Convert.ToInt32(strArray[5]);
                 this.RightMargin = Convert.ToInt32(strArray[6]);
                 this.CloseDuringValidation = true;
-                if ((7 < strArray.Length) && ("1" == strArray[7]))
+                if ((8 < strArray.Length) && ("1" == strArray[7]))
                 {
                     this.CloseDuringValidation = 1 == Convert.ToInt32(strArray[8]);
                 }

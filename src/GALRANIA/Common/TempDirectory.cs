@@ -38,14 +38,18 @@ namespace GALRANIA.Common
 
         internal static void Close()
         {
-            if (!string.IsNullOrEmpty(m_Path))
+            // 排他制御
+            lock (NewInstanceLock)
             {
-                if (0 == --m_Clients)
+                if (!string.IsNullOrEmpty(m_Path))
                 {
-                    Utilities.DeleteDirectory(m_Path);
-                    m_Path = string.Empty;
-                    m_ShortPath = string.Empty;
-                    m_FileNumber = 0;
+                    if (0 == --m_Clients)
+                    {
+                        Utilities.DeleteDirectory(m_Path);
+                        m_Path = string.Empty;
+                        m_ShortPath = string.Empty;
+                        m_FileNumber = 0;
+                    }
                 }
             }
         }

@@ -52,20 +52,22 @@ namespace GALRANIA.Common.PdfLib
             // The file must be on disk before the helper starts, since the helper is given only
             // the id and not the path.
             xmlDoc.Save(requestFileName);
-            Process imageProcessor = new Process();
-            imageProcessor.StartInfo.FileName       = Path.Combine(System.Windows.Forms.Application.StartupPath, "TaltaZa_Ex.exe");
-            imageProcessor.StartInfo.Arguments      = "/GALRANIA 1 " + requestId;
-            imageProcessor.StartInfo.WindowStyle    = ProcessWindowStyle.Hidden;
-            imageProcessor.Start();
-            // Blocks with no time limit; if the helper hangs, so does the caller.
-            imageProcessor.WaitForExit();
-            // Removed before the exit code is checked, so the request file is gone on failure as
-            // well.
-            Utilities.DeleteFile(requestFileName);
-            // -----------------------------------------------------------------
-            // An exit code of 1 means the process was successful.
-            // -----------------------------------------------------------------
-            if (1 != imageProcessor.ExitCode) throw new Exception("Unable to process the image.");
+            using (Process imageProcessor = new Process())
+            {
+                imageProcessor.StartInfo.FileName       = Path.Combine(System.Windows.Forms.Application.StartupPath, "TaltaZa_Ex.exe");
+                imageProcessor.StartInfo.Arguments      = "/GALRANIA 1 " + requestId;
+                imageProcessor.StartInfo.WindowStyle    = ProcessWindowStyle.Hidden;
+                imageProcessor.Start();
+                // Blocks with no time limit; if the helper hangs, so does the caller.
+                imageProcessor.WaitForExit();
+                // Removed before the exit code is checked, so the request file is gone on failure as
+                // well.
+                Utilities.DeleteFile(requestFileName);
+                // -----------------------------------------------------------------
+                // An exit code of 1 means the process was successful.
+                // -----------------------------------------------------------------
+                if (1 != imageProcessor.ExitCode) throw new Exception("Unable to process the image.");
+            }
             // Image.FromFile keeps the bitmap file locked for as long as the returned image is
             // alive.
             Bitmap bmp = (Bitmap) Image.FromFile(bitmapFileName);

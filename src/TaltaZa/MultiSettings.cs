@@ -44,14 +44,14 @@ namespace TaltaZa
                             // The array always has ten slots. A stored count above ten throws
                             // IndexOutOfRange, which ends in the catch and resets everything.
                             this.Connector = new KonnectorSettings[10];
-                            int num = reader.ReadInt32();
-                            for (int i = 0; i < num; i++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
                                 this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
                             // Slots beyond the stored count are filled with placeholder connectors
                             // whose flag is false.
-                            for (int j = num; j < this.Connector.Length; j++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
                                 this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
@@ -64,14 +64,14 @@ namespace TaltaZa
                             this.Parallel = false;
                             this.ProgressSettings.Enabled = false;
                             this.Connector = new KonnectorSettings[10];
-                            int num3 = reader.ReadInt32();
-                            for (int k = 0; k < num3; k++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
-                                this.Connector[k] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
+                                this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
-                            for (int m = num3; m < this.Connector.Length; m++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
-                                this.Connector[m] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
+                                this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
                             return this;
                         }
@@ -82,14 +82,14 @@ namespace TaltaZa
                             this.Parallel = reader.ReadBoolean();
                             this.ProgressSettings.Enabled = false;
                             this.Connector = new KonnectorSettings[10];
-                            int num5 = reader.ReadInt32();
-                            for (int n = 0; n < num5; n++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
-                                this.Connector[n] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
+                                this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
-                            for (int num7 = num5; num7 < this.Connector.Length; num7++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
-                                this.Connector[num7] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
+                                this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
                             return this;
                         }
@@ -100,14 +100,14 @@ namespace TaltaZa
                             this.Parallel = reader.ReadBoolean();
                             this.ProgressSettings.Enabled = reader.ReadBoolean();
                             this.Connector = new KonnectorSettings[10];
-                            int num9 = reader.ReadInt32();
-                            for (int num10 = 0; num10 < num9; num10++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
-                                this.Connector[num10] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
+                                this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
-                            for (int num11 = num9; num11 < this.Connector.Length; num11++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
-                                this.Connector[num11] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
+                                this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
                             return this;
                         }
@@ -127,14 +127,14 @@ namespace TaltaZa
                             this.ProgressSettings.RightMargin = reader.ReadInt32();
                             this.ProgressSettings.MaxLines = reader.ReadInt32();
                             this.Connector = new KonnectorSettings[10];
-                            int num12 = reader.ReadInt32();
-                            for (int num13 = 0; num13 < num12; num13++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
-                                this.Connector[num13] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
+                                this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
-                            for (int num14 = num12; num14 < this.Connector.Length; num14++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
-                                this.Connector[num14] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
+                                this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
                             return this;
                         }
@@ -147,14 +147,14 @@ namespace TaltaZa
                             // on failure, without throwing here.
                             this.ProgressSettings = new ProgressSettings(reader);
                             this.Connector = new KonnectorSettings[10];
-                            int num15 = reader.ReadInt32();
-                            for (int num16 = 0; num16 < num15; num16++)
+                            int count = reader.ReadInt32();
+                            for (int i = 0; i < count; i++)
                             {
-                                this.Connector[num16] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
+                                this.Connector[i] = (KonnectorSettings)new KonnectorSettings().Deserialize(reader);
                             }
-                            for (int num17 = num15; num17 < this.Connector.Length; num17++)
+                            for (int j = count; j < this.Connector.Length; j++)
                             {
-                                this.Connector[num17] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
+                                this.Connector[j] = new KonnectorSettings(new Connector(new Guid("{9AC3FD0C-5753-42fc-907A-587948AC9585}")), false);
                             }
                             return this;
                         }
@@ -224,7 +224,7 @@ namespace TaltaZa
         {
             get
             {
-                return new Guid(0x5c1a7d36, 0x53b7, 0x49dd, 0xa6, 0x10, 0x2c, 0x1a, 0xcc, 0xad, 240, 20);
+                return new Guid(0x5c1a7d36, 0x53b7, 0x49dd, 0xa6, 0x10, 0x2c, 0x1a, 0xcc, 0xad, 0xf0, 0x14);
             }
         }
 

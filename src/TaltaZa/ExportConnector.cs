@@ -230,11 +230,11 @@ namespace TaltaZa
             IDocument nonNullFieldDocument = new NoNullFieldDocument(nullFieldDocument);
 
             // Without activation, every exporter receives a stamped document.
-            IDocument ed = m_Activated ? nonNullFieldDocument : new StampedDocument(nonNullFieldDocument);
+            IDocument document = m_Activated ? nonNullFieldDocument : new StampedDocument(nonNullFieldDocument);
 
             // One cache shared by every exporter for this document, with a slot for each page and
             // each faint-text option.
-            BwTiffFile[,] bwTiffFile = new BwTiffFile[ed.PageCount, m_FaintText.Length];
+            BwTiffFile[,] bwTiffFile = new BwTiffFile[document.PageCount, m_FaintText.Length];
 
             string oldLevel;
             int idx;
@@ -253,7 +253,7 @@ namespace TaltaZa
                                 // outer commas, so "1, 3" matches exporter 3 and not 13. An empty
                                 // field matches no exporter, and the document is skipped for all
                                 // of them.
-                                if (!("," + ed.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + m_ExporterNumber[idx] + ","))
+                                if (!("," + document.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + m_ExporterNumber[idx] + ","))
                                 {
                                     continue;
                                 }
@@ -275,7 +275,7 @@ namespace TaltaZa
                                         m_DocumentsList[idx] = exporter.DocumentsList;
                                         break;
                                     case Selection.Field:
-                                        m_DocumentsList[idx] = ed.GetIndexDataValue(exporter.DocumentsField);
+                                        m_DocumentsList[idx] = document.GetIndexDataValue(exporter.DocumentsField);
                                         break;
                                 }
                             }
@@ -287,7 +287,7 @@ namespace TaltaZa
                                     // batch, checked against the batch document count. If the list
                                     // cannot be parsed, the catch below lets the document through,
                                     // so every document is exported.
-                                    if (!NumberList.Evaluate(m_DocumentsList[idx], m_BatchDocumentCount).Contains(ed.Number))
+                                    if (!NumberList.Evaluate(m_DocumentsList[idx], m_BatchDocumentCount).Contains(document.Number))
                                     {
                                         continue;
                                     }
@@ -297,7 +297,7 @@ namespace TaltaZa
                                 }
                             }
 
-                            IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
+                            IDocument subDocument = new SelectionDocument(m_PdfConverter, document, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
                                 exporter.OfSize, exporter.MinimumCm, exporter.MaximumCm, exporter.OfResolution, exporter.Resolution,
                                 exporter.Rescale, exporter.Scale, exporter.Quality,
                                 Utilities.ExpressVer() == "3.1" ? exporter.ConvertToBw : false,
@@ -312,20 +312,18 @@ namespace TaltaZa
                                 // is just "1".
                                 string level = (oldLevel == null ? "" : oldLevel + ".") + (idx + 1);
                                 Utilities.SetKey(m_ReleaseData, "CB_Progress.Level", level);
+                                if (m_Settings.ProgressSettings.Enabled)
                                 {
-                                    if (m_Settings.ProgressSettings.Enabled)
+                                    List<string> indexFieldValues = new List<string>();
+                                    for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
                                     {
-                                        List<string> indexFieldValues = new List<string>();
-                                        for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
-                                        {
-                                            indexFieldValues.Add(subDocument.GetIndexDataValue(indexField));
-                                        }
-                                        string description = EvaluateDescriptionDocument.Instance.Evaluate(m_Exporter[idx].Description,
-                                            m_Batch.Name, m_Batch.DocumentCount, DateTime.Now,
-                                            subDocument.Number, subDocument.PageCount, indexFieldValues);
-                                        ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + m_Batch.Name +
-                                            "\n" + level + " " + description);
+                                        indexFieldValues.Add(subDocument.GetIndexDataValue(indexField));
                                     }
+                                    string description = EvaluateDescriptionDocument.Instance.Evaluate(m_Exporter[idx].Description,
+                                        m_Batch.Name, m_Batch.DocumentCount, DateTime.Now,
+                                        subDocument.Number, subDocument.PageCount, indexFieldValues);
+                                    ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + m_Batch.Name +
+                                        "\n" + level + " " + description);
                                 }
                                 m_SubConnector[idx].Release(subDocument);
                             }
@@ -357,7 +355,7 @@ namespace TaltaZa
                             {
                                 if (m_Settings.UseList)
                                 {
-                                    if (!("," + ed.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + m_ExporterNumber[idx] + ","))
+                                    if (!("," + document.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + m_ExporterNumber[idx] + ","))
                                     {
                                         continue;
                                     }
@@ -375,7 +373,7 @@ namespace TaltaZa
                                             m_DocumentsList[idx] = exporter.DocumentsList;
                                             break;
                                         case Selection.Field:
-                                            m_DocumentsList[idx] = ed.GetIndexDataValue(exporter.DocumentsField);
+                                            m_DocumentsList[idx] = document.GetIndexDataValue(exporter.DocumentsField);
                                             break;
                                     }
                                 }
@@ -383,7 +381,7 @@ namespace TaltaZa
                                 {
                                     try
                                     {
-                                        if (!NumberList.Evaluate(m_DocumentsList[idx], m_BatchDocumentCount).Contains(ed.Number))
+                                        if (!NumberList.Evaluate(m_DocumentsList[idx], m_BatchDocumentCount).Contains(document.Number))
                                         {
                                             continue;
                                         }
@@ -392,7 +390,7 @@ namespace TaltaZa
                                     {
                                     }
                                 }
-                                subDoc[idx] = new SelectionDocument(m_PdfConverter, ed, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
+                                subDoc[idx] = new SelectionDocument(m_PdfConverter, document, exporter.ImageSelection == Selection.All ? "" : exporter.ImageList,
                                     exporter.OfSize, exporter.MinimumCm, exporter.MaximumCm, exporter.OfResolution, exporter.Resolution,
                                     exporter.Rescale, exporter.Scale, exporter.Quality,
                                     Utilities.ExpressVer() == "3.1" ? exporter.ConvertToBw : false,
@@ -402,20 +400,18 @@ namespace TaltaZa
                                 {
                                     string level = (oldLevel == null ? "" : oldLevel + ".") + (idx + 1);
                                     Utilities.SetKey(m_ReleaseData, "CB_Progress.Level", level);
+                                    if (m_Settings.ProgressSettings.Enabled)
                                     {
-                                        if (m_Settings.ProgressSettings.Enabled)
+                                        List<string> indexFieldValues = new List<string>();
+                                        for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
                                         {
-                                            List<string> indexFieldValues = new List<string>();
-                                            for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
-                                            {
-                                                indexFieldValues.Add(subDoc[idx].GetIndexDataValue(indexField));
-                                            }
-                                            string description = EvaluateDescriptionDocument.Instance.Evaluate(m_Exporter[idx].Description,
-                                                m_Batch.Name, m_BatchDocumentCount, DateTime.Now,
-                                                subDoc[idx].Number, subDoc[idx].PageCount, indexFieldValues);
-                                            ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + m_Batch.Name +
-                                                "\n" + level + " " + description);
+                                            indexFieldValues.Add(subDoc[idx].GetIndexDataValue(indexField));
                                         }
+                                        string description = EvaluateDescriptionDocument.Instance.Evaluate(m_Exporter[idx].Description,
+                                            m_Batch.Name, m_BatchDocumentCount, DateTime.Now,
+                                            subDoc[idx].Number, subDoc[idx].PageCount, indexFieldValues);
+                                        ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + m_Batch.Name +
+                                            "\n" + level + " " + description);
                                     }
                                     startDoc[idx] = m_SubConnector[idx].StartDocument(subDoc[idx]);
                                     documentDone[idx] = true;
@@ -460,7 +456,7 @@ namespace TaltaZa
                     {
                         if (m_Settings.UseList)
                         {
-                            if (!("," + ed.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + exporter.Number + ","))
+                            if (!("," + document.GetIndexDataValue(m_Settings.ListField).Replace(" ", "").Trim(',') + ",").Contains("," + exporter.Number + ","))
                             {
                                 continue;
                             }
@@ -474,7 +470,7 @@ namespace TaltaZa
                                     exporter.DocumentsList = kexporter.DocumentsList;
                                     break;
                                 case Selection.Field:
-                                    exporter.DocumentsList = ed.GetIndexDataValue(kexporter.DocumentsField);
+                                    exporter.DocumentsList = document.GetIndexDataValue(kexporter.DocumentsField);
                                     break;
                             }
                         }
@@ -482,7 +478,7 @@ namespace TaltaZa
                         {
                             try
                             {
-                                if (!NumberList.Evaluate(exporter.DocumentsList, m_BatchDocumentCount).Contains(ed.Number))
+                                if (!NumberList.Evaluate(exporter.DocumentsList, m_BatchDocumentCount).Contains(document.Number))
                                 {
                                     continue;
                                 }
@@ -492,7 +488,7 @@ namespace TaltaZa
                             }
                         }
 
-                        IDocument subDocument = new SelectionDocument(m_PdfConverter, ed, kexporter.ImageSelection == Selection.All ? "" : kexporter.ImageList,
+                        IDocument subDocument = new SelectionDocument(m_PdfConverter, document, kexporter.ImageSelection == Selection.All ? "" : kexporter.ImageList,
                             kexporter.OfSize, kexporter.MinimumCm, kexporter.MaximumCm, kexporter.OfResolution, kexporter.Resolution,
                                 kexporter.Rescale, kexporter.Scale, kexporter.Quality,
                                 Utilities.ExpressVer() == "3.1" ? kexporter.ConvertToBw : false,
@@ -607,32 +603,30 @@ namespace TaltaZa
                                 {
                                     string level = (oldLevel == null ? "" : oldLevel + ".") + (idx + 1);
                                     Utilities.SetKey(m_ReleaseData, "CB_Progress.Level", level);
+                                    if (m_Settings.ProgressSettings.Enabled)
                                     {
-                                        if (m_Settings.ProgressSettings.Enabled)
+                                        List<string> indexFieldValues = new List<string>();
+                                        if (exporter.Batch.DocumentCount == 0)
                                         {
-                                            List<string> indexFieldValues = new List<string>();
-                                            if (exporter.Batch.DocumentCount == 0)
+                                            for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
                                             {
-                                                for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
-                                                {
-                                                    indexFieldValues.Add(string.Empty);
-                                                }
+                                                indexFieldValues.Add(string.Empty);
                                             }
-                                            else
-                                            {
-                                                // Index values for the description come from the
-                                                // first document of the gathered batch.
-                                                IDocument document = new NoNullFieldDocument(exporter.Batch.GetDocument(1));
-                                                for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
-                                                {
-                                                    indexFieldValues.Add(document.GetIndexDataValue(indexField));
-                                                }
-                                            }
-                                            string description = EvaluateDescriptionDocument.Instance.Evaluate(exporter.Connector.Description,
-                                                exporter.Batch.Name, m_BatchDocumentCount, DateTime.Now, 0, 0, indexFieldValues);
-                                            ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + exporter.Batch.Name +
-                                                "\n" + level + " " + description);
                                         }
+                                        else
+                                        {
+                                            // Index values for the description come from the
+                                            // first document of the gathered batch.
+                                            IDocument document = new NoNullFieldDocument(exporter.Batch.GetDocument(1));
+                                            for (int indexField = 0; indexField < m_Batch.IndexFieldCount; indexField++)
+                                            {
+                                                indexFieldValues.Add(document.GetIndexDataValue(indexField));
+                                            }
+                                        }
+                                        string description = EvaluateDescriptionDocument.Instance.Evaluate(exporter.Connector.Description,
+                                            exporter.Batch.Name, m_BatchDocumentCount, DateTime.Now, 0, 0, indexFieldValues);
+                                        ExportProgress.Show(m_Settings.ProgressSettings.CmdLine(), (string)Utilities.GetProperty(m_Job, "Name") + " - " + exporter.Batch.Name +
+                                            "\n" + level + " " + description);
                                     }
                                     ExportBatch(exporter);
                                 }
@@ -696,44 +690,38 @@ namespace TaltaZa
                 m_Exporter = new KonnectorSettings[count];
                 m_DocumentsList = null;
                 count = 0;
+                int number = 0;
+                foreach (KonnectorSettings connector in m_Settings.Connector)
                 {
-                    int mkonnector = 0;
-                    foreach (KonnectorSettings connector in m_Settings.Connector)
+                    ++number;
+                    if (connector.Enabled)
                     {
-                        ++mkonnector;
-                        if (connector.Enabled)
-                        {
-                            // The exporter number is the 1-based position among all configured
-                            // connectors, disabled ones included. It matches the numbering used in
-                            // sequential mode (idx + 1), so the same list field routes the same
-                            // way in both modes.
-                            m_ExporterNumber[count] = mkonnector;
-                            m_Exporter[count] = connector;
-                            ++count;
-                        }
+                        // The exporter number is the 1-based position among all configured
+                        // connectors, disabled ones included. It matches the numbering used in
+                        // sequential mode (idx + 1), so the same list field routes the same
+                        // way in both modes.
+                        m_ExporterNumber[count] = number;
+                        m_Exporter[count] = connector;
+                        ++count;
                     }
-                    m_SubConnector = new IReleaseScript2[m_Exporter.Length];
-                    m_Exporters = new IList<IExporter>[m_Exporter.Length];
-                    {
-                        for (int i = 0; i < m_Exporter.Length; i++)
-                        {
-                            m_SubConnector[i] = null;
-                        }
-                        {
-                            for (int idx = 0; idx < m_Exporter.Length; idx++)
-                            {
-                                m_SubConnector[idx] = Utilities.DeserializeConnector(
-                                    m_Exporter[idx].Connector.Guid, m_Exporter[idx].Connector.ConnectorSettings);
+                }
+                m_SubConnector = new IReleaseScript2[m_Exporter.Length];
+                m_Exporters = new IList<IExporter>[m_Exporter.Length];
+                for (int i = 0; i < m_Exporter.Length; i++)
+                {
+                    m_SubConnector[i] = null;
+                }
+                for (int idx = 0; idx < m_Exporter.Length; idx++)
+                {
+                    m_SubConnector[idx] = Utilities.DeserializeConnector(
+                        m_Exporter[idx].Connector.Guid, m_Exporter[idx].Connector.ConnectorSettings);
 
-                                m_Exporters[idx] = Utilities.DeserializeExporters(
-                                    m_Exporter[idx].Connector.ExporterSettings);
+                    m_Exporters[idx] = Utilities.DeserializeExporters(
+                        m_Exporter[idx].Connector.ExporterSettings);
 
-                                // Each sub-connector is given its own stored exporter list, not
-                                // the host's list.
-                                m_SubConnector[idx].CustomizeSettings(m_Exporters[idx], job, licenseData);
-                            }
-                        }
-                    }
+                    // Each sub-connector is given its own stored exporter list, not
+                    // the host's list.
+                    m_SubConnector[idx].CustomizeSettings(m_Exporters[idx], job, licenseData);
                 }
             }
         }
@@ -937,99 +925,83 @@ namespace TaltaZa
                     batch2.AppendDocument(document);
                 }
             }
+            Connector connector = exporter.Connector.Connector;
+            IReleaseScript2 subConnector = null;
+            object transaction = null;
+            bool startReleaseDone = false;
+            object startBatchTransaction = null;
+            bool startBatchDone = false;
+            IBatch currentBatch = null;
+            try
             {
-                Connector Connector = exporter.Connector.Connector;
+                IList<IExporter> exporters = Utilities.DeserializeExporters(connector.ExporterSettings);
+                foreach (IBatch batch in batches)
                 {
-                    IReleaseScript2 Subconnector = null;
+                    currentBatch = batch;
+                    subConnector = Utilities.DeserializeConnector(connector.Guid, connector.ConnectorSettings);
+                    subConnector.CustomizeSettings(exporters, m_Job, m_LicenseData);
+                    transaction = subConnector.StartRelease(exporters, m_IndexFields, m_ReleaseData, m_LicenseData);
+                    startReleaseDone = true;
+                    startBatchTransaction = subConnector.StartBatch(batch);
+                    startBatchDone = true;
+                    for (int idxDocument = batch.FirstDocumentNumber; idxDocument <= batch.LastDocumentNumber; ++idxDocument)
                     {
-                        object transaction = null;
+                        IDocument document = batch.GetDocument(idxDocument);
+                        if (subConnector.WorkingMode == ReleaseMode.MultiPage)
                         {
-                            bool startReleaseDone = false;
+                            subConnector.Release(document);
+                        }
+                        else
+                        {
+                            ReleaseResult releaseResult = ReleaseResult.Failure;
+                            // The page loop is wrapped so that EndDocument is
+                            // called even on failure, reporting Success only
+                            // when every page was released.
+                            object startDocumentTransaction = subConnector.StartDocument(document);
+                            try
                             {
-                                object startBatchTransaction = null;
+                                for (int idxImage = 1; idxImage <= document.PageCount; ++idxImage)
                                 {
-                                    bool startBatchDone = false;
-                                    {
-                                        IBatch currentBatch = null;
-                                        {
-                                            try
-                                            {
-                                                IList<IExporter> exporters = Utilities.DeserializeExporters(Connector.ExporterSettings);
-                                                foreach (IBatch batch in batches)
-                                                {
-                                                    currentBatch = batch;
-                                                    Subconnector = Utilities.DeserializeConnector(Connector.Guid, Connector.ConnectorSettings);
-                                                    Subconnector.CustomizeSettings(exporters, m_Job, m_LicenseData);
-                                                    transaction = Subconnector.StartRelease(exporters, m_IndexFields, m_ReleaseData, m_LicenseData);
-                                                    startReleaseDone = true;
-                                                    startBatchTransaction = Subconnector.StartBatch(batch);
-                                                    startBatchDone = true;
-                                                    for (int idxDocument = batch.FirstDocumentNumber; idxDocument <= batch.LastDocumentNumber; ++idxDocument)
-                                                    {
-                                                        IDocument document = batch.GetDocument(idxDocument);
-                                                        if (Subconnector.WorkingMode == ReleaseMode.MultiPage)
-                                                        {
-                                                            Subconnector.Release(document);
-                                                        }
-                                                        else
-                                                        {
-                                                            ReleaseResult releaseResult = ReleaseResult.Failure;
-                                                            // The page loop is wrapped so that EndDocument is
-                                                            // called even on failure, reporting Success only
-                                                            // when every page was released.
-                                                            object startDocumentTransaction = Subconnector.StartDocument(document);
-                                                            try
-                                                            {
-                                                                for (int idxImage = 1; idxImage <= document.PageCount; ++idxImage)
-                                                                {
-                                                                    Subconnector.Release(document.GetPage(idxImage));
-                                                                }
-                                                                releaseResult = ReleaseResult.Success;
-                                                            }
-                                                            finally
-                                                            {
-                                                                Subconnector.EndDocument(document, startDocumentTransaction, releaseResult);
-                                                            }
-                                                        }
-                                                    }
-                                                    // The flag is cleared before EndBatch, so if
-                                                    // EndBatch throws, the finally block does not end
-                                                    // the batch a second time.
-                                                    startBatchDone = false;
-                                                    Subconnector.EndBatch(batch, startBatchTransaction, ReleaseResult.Success);
-                                                    // The flag is cleared before EndRelease for the same
-                                                    // reason: the finally block must not end the release
-                                                    // twice.
-                                                    startReleaseDone = false;
-                                                    Subconnector.EndRelease(transaction, ReleaseResult.Success);
-                                                }
-                                            }
-                                            finally
-                                            {
-                                                // After a failure, the sub-connector that was
-                                                // running is ended with Failure: the batch first, if
-                                                // it was started, then the release. The release is
-                                                // ended even if EndBatch throws.
-                                                if (startReleaseDone)
-                                                {
-                                                    try
-                                                    {
-                                                        if (startBatchDone)
-                                                        {
-                                                            Subconnector.EndBatch(currentBatch, startBatchTransaction, ReleaseResult.Failure);
-                                                        }
-                                                    }
-                                                    finally
-                                                    {
-                                                        Subconnector.EndRelease(transaction, ReleaseResult.Failure);
-                                                    }
-                                                }
-                                            }
-                                        }
-                                    }
+                                    subConnector.Release(document.GetPage(idxImage));
                                 }
+                                releaseResult = ReleaseResult.Success;
+                            }
+                            finally
+                            {
+                                subConnector.EndDocument(document, startDocumentTransaction, releaseResult);
                             }
                         }
+                    }
+                    // The flag is cleared before EndBatch, so if
+                    // EndBatch throws, the finally block does not end
+                    // the batch a second time.
+                    startBatchDone = false;
+                    subConnector.EndBatch(batch, startBatchTransaction, ReleaseResult.Success);
+                    // The flag is cleared before EndRelease for the same
+                    // reason: the finally block must not end the release
+                    // twice.
+                    startReleaseDone = false;
+                    subConnector.EndRelease(transaction, ReleaseResult.Success);
+                }
+            }
+            finally
+            {
+                // After a failure, the sub-connector that was
+                // running is ended with Failure: the batch first, if
+                // it was started, then the release. The release is
+                // ended even if EndBatch throws.
+                if (startReleaseDone)
+                {
+                    try
+                    {
+                        if (startBatchDone)
+                        {
+                            subConnector.EndBatch(currentBatch, startBatchTransaction, ReleaseResult.Failure);
+                        }
+                    }
+                    finally
+                    {
+                        subConnector.EndRelease(transaction, ReleaseResult.Failure);
                     }
                 }
             }

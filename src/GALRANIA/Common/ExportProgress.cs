@@ -66,14 +66,14 @@ namespace GALRANIA.Common
 
             if (IntPtr.Zero == progressWindow)
             {
-                using (Process iView = new Process())
+                using (Process progressProcess = new Process())
                 {
-                    iView.StartInfo.FileName    = Path.Combine(Application.StartupPath, "CB_Progress.exe");
-                    iView.StartInfo.Arguments   = @"/GALRANIA 1 "+settings;
-                    iView.Start();
+                    progressProcess.StartInfo.FileName    = Path.Combine(Application.StartupPath, "CB_Progress.exe");
+                    progressProcess.StartInfo.Arguments   = @"/GALRANIA 1 "+settings;
+                    progressProcess.Start();
                     // Returns once the new process's message loop is idle, but its window may not have
                     // its title yet, hence the search below with a timeout.
-                    iView.WaitForInputIdle();
+                    progressProcess.WaitForInputIdle();
                 }
 
                 // Waits up to about 30 seconds, checking every 200 ms.
@@ -145,7 +145,7 @@ namespace GALRANIA.Common
 
                 Thread.Sleep(200); // Let the new progress window have time to initialize...
             }
-            while (timeout >= ((TimeSpan)(DateTime.Now - startTime)).TotalSeconds);
+            while (timeout >= (DateTime.Now - startTime).TotalSeconds);
 
             return IntPtr.Zero;
         }

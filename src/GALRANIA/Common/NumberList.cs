@@ -102,11 +102,11 @@ namespace GALRANIA.Common
         str = GetMinus(str);
         neg = true;
       }
-      string value2 = str;
+      string text = str;
       str = GetDigits(str);
       // The parsed text is the part GetDigits consumed. With "12-5", str becomes "-5" and "12" is
       // converted.
-      if (!int.TryParse(value2.Substring(0, value2.Length - str.Length), out value)) throw new InvalidListException();
+      if (!int.TryParse(text.Substring(0, text.Length - str.Length), out value)) throw new InvalidListException();
       value *= neg ? -1 : 1;
       return GetSpaces(str);
     }

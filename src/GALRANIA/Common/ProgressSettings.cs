@@ -112,18 +112,18 @@ namespace GALRANIA.Common
         {
             set
             {
-                string[] strArray = value.Split(new char[] { ' ' });
-                this.Enabled = 1 == Convert.ToInt32(strArray[0]);
-                this.MaxLines = Convert.ToInt32(strArray[1]);
-                this.Location = (PopupLocation) Convert.ToInt32(strArray[2]);
-                this.TopMargin = Convert.ToInt32(strArray[3]);
-                this.LeftMargin = Convert.ToInt32(strArray[4]);
-                this.BottomMargin = Convert.ToInt32(strArray[5]);
-                this.RightMargin = Convert.ToInt32(strArray[6]);
+                string[] tokens = value.Split(new char[] { ' ' });
+                this.Enabled = 1 == Convert.ToInt32(tokens[0]);
+                this.MaxLines = Convert.ToInt32(tokens[1]);
+                this.Location = (PopupLocation) Convert.ToInt32(tokens[2]);
+                this.TopMargin = Convert.ToInt32(tokens[3]);
+                this.LeftMargin = Convert.ToInt32(tokens[4]);
+                this.BottomMargin = Convert.ToInt32(tokens[5]);
+                this.RightMargin = Convert.ToInt32(tokens[6]);
                 this.CloseDuringValidation = true;
-                if ((8 < strArray.Length) && ("1" == strArray[7]))
+                if ((8 < tokens.Length) && ("1" == tokens[7]))
                 {
-                    this.CloseDuringValidation = 1 == Convert.ToInt32(strArray[8]);
+                    this.CloseDuringValidation = 1 == Convert.ToInt32(tokens[8]);
                 }
             }
         }

@@ -75,7 +75,7 @@ namespace GALRANIA.Common
             base.SuspendLayout();
             base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0x11c, 0x106);
+            base.ClientSize = new Size(284, 262);
             base.Name = "SupraMessageBox";
             this.Text = "SupraMessageBox";
             base.TopMost = true;

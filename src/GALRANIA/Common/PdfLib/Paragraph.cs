@@ -189,8 +189,7 @@ namespace GALRANIA.Common.PdfLib
                 throw new ArgumentException(@"Comparing Paragraph to an unexpected type.");
             }
 
-            int compared;
-            compared = Location.Y.CompareTo(other.Location.Y);
+            int compared = Location.Y.CompareTo(other.Location.Y);
             // Negated because PDF Y grows upward, so a higher Y means nearer the top and sorts
             // first.
             if (compared != 0) return -compared;

@@ -83,8 +83,7 @@ namespace GALRANIA.Common.PdfLib
             // Fixed id: it is both the request file's base name and the last argument on the
             // helper's command line, and the two must match.
             requestId           = 456;
-            string  destination = Path.Combine(dataDir, requestId + ".Request");
-            return destination;
+            return Path.Combine(dataDir, requestId + ".Request");
         }
     }
 }

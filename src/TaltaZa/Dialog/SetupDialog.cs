@@ -519,7 +519,7 @@ namespace TaltaZa.Dialog
 
         #endregion
 
-        #region Copy/paste one connecor settings
+        #region Copy/paste one connector settings
 
         private void btnSettings_Click(object sender, EventArgs e)
         {
@@ -570,9 +570,9 @@ namespace TaltaZa.Dialog
 
         private void btnProgress_Click(object sender, EventArgs e)
         {
-            using (ProgressSetupDialog progressScriptDialog = new ProgressSetupDialog(m_Settings.ProgressSettings))
+            using (ProgressSetupDialog progressSetupDialog = new ProgressSetupDialog(m_Settings.ProgressSettings))
             {
-                progressScriptDialog.ShowDialog();
+                progressSetupDialog.ShowDialog();
             }
         }
 

@@ -32,7 +32,7 @@ namespace GALRANIA.Common
         const int WM_GETTEXT        = 0x000D;
         const int WM_GETTEXTLENGTH  = 0x000E;
         const int SMTO_ABORTIFHUNG  = 0x0002;
-        const uint WM_RCV_COMMAND_WITH_STRING = 0x004A;
+        const uint WM_COPYDATA      = 0x004A;
         #endregion
 
         private static readonly uint    WM_RCV_CLOSE        = RegisterWindowMessage("CB_Progress_Close");
@@ -93,7 +93,7 @@ namespace GALRANIA.Common
 
                 // SendMessage is synchronous, so the unmanaged copy must stay allocated until it
                 // returns and only then be freed.
-                SendMessage(progressWindow, WM_RCV_COMMAND_WITH_STRING, IntPtr.Zero, ref CDS);
+                SendMessage(progressWindow, WM_COPYDATA, IntPtr.Zero, ref CDS);
                 Marshal.FreeCoTaskMem(CDS.lpData);
             }
         }
